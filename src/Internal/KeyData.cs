@@ -16,7 +16,7 @@ internal class KeyData
 		var key = KeyTable.KeyIdToKey(m_key);
 		// Two ushorts go out in order: the 0x8000 key marker, then the code, e.g. VK_1 gives
 		// 0x8000, 22.
-		ushort[] data = new ushort[2] { 0x8000, key.ToUShort() };
+		ushort[] data = new ushort[2] { 0x8000, key.scanCodeToUShort() };
 		writer.Write(data[0]);
 		writer.Write(data[1]);
 	}

@@ -15,6 +15,10 @@ namespace MeltaRel.RemoteDisplay.Internal
             m_Name= name;
         }
 
+        public Key(int scanCode) : this(scanCode, string.Empty)
+        {
+        }
+
         public ushort scanCodeToUShort()
         {
             // Keeps only the low 16 bits, so a scan code above 65535 wraps.

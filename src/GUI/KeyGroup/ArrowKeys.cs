@@ -31,16 +31,16 @@ namespace MeltaRel.RemoteDisplay.GUI.KeyGroup
             // The double values are truncated to int, so a width that is not divisible by 3 leaves
             // a strip of a few pixels unused on the right edge.
             AddKey(new KeyInfo(0, (int)(height / 2.0), (int)width, (int)height, //Left button is located on half the height
-                 0, KeyPadButtonGroup.ButtonType.Bitmap, 
+                 0, ButtonType.Bitmap, 
                 "key_arrow_left", KeyId.VK_CUR_LEFT, normColor, specialColor, "KEYPAD_ARROW_LEFT.bmp"));
             AddKey(new KeyInfo((int)width, (int)height, (int)width, (int)height, //Down button
-                 1, KeyPadButtonGroup.ButtonType.Bitmap, 
+                 1, ButtonType.Bitmap, 
                 "key_arrow_down", KeyId.VK_CUR_DOWN, normColor, specialColor, "KEYPAD_ARROW_DOWN.bmp"));
             AddKey(new KeyInfo((int)(width * 2.0), (int)(height / 2.0), (int)width, (int)height, //Right button is located on half the height
-                 2, KeyPadButtonGroup.ButtonType.Bitmap, 
+                 2, ButtonType.Bitmap, 
                 "key_arrow_right", KeyId.VK_CUR_RIGHT, normColor, specialColor, "KEYPAD_ARROW_RIGHT.bmp"));
             AddKey(new KeyInfo((int)width, 0, (int)width, (int)height, //Up button
-                 3, KeyPadButtonGroup.ButtonType.Bitmap, 
+                 3, ButtonType.Bitmap, 
                 "key_arrow_up", KeyId.VK_CUR_UP, normColor, specialColor, "KEYPAD_ARROW_UP.bmp"));
         }
     }

@@ -36,16 +36,16 @@ namespace MeltaRel.RemoteDisplay.GUI.KeyGroup
             System.Drawing.Color normColor = Color.FromArgb( 0,0,0);
             System.Drawing.Color specialColor = Color.FromArgb(228, 228, 228);
 
-            AddKey(new KeyInfo(0, KeyPadButtonGroup.ButtonType.MultiText, 
+            AddKey(new KeyInfo(0, ButtonType.MultiText, 
                 "key_menu_1", KeyId.VK_MEMU_1, 
                 normColor, specialColor));
-            AddKey(new KeyInfo(1, KeyPadButtonGroup.ButtonType.MultiText, 
+            AddKey(new KeyInfo(1, ButtonType.MultiText, 
                 "key_menu_2", KeyId.VK_MENU_2, 
                 normColor, specialColor));
-            AddKey(new KeyInfo(2, KeyPadButtonGroup.ButtonType.MultiText, 
+            AddKey(new KeyInfo(2, ButtonType.MultiText, 
                 "key_menu_3", KeyId.VK_MENU_3, 
                 normColor, specialColor));
-            AddKey(new KeyInfo(3, KeyPadButtonGroup.ButtonType.MultiText, 
+            AddKey(new KeyInfo(3, ButtonType.MultiText, 
                 "key_menu_4", KeyId.VK_MENU_4, 
                 normColor, specialColor));
         }

@@ -28,6 +28,8 @@ namespace MeltaRel.RemoteDisplay.Internal
         private const UInt16 m_WordSize = 2;
         private const UInt16 m_EndMarker = 0xFFFF;
         private const PixelFormat m_PixelFormat = PixelFormat.Format16bppRgb565;
+        // The screen bitmap holds each RGB565 word expanded to a 0x00RRGGBB pixel.
+        private const PixelFormat m_BitmapPixelFormat = PixelFormat.Format32bppRgb;
 
         private UInt32 m_Width;
         private UInt32 m_Height;
@@ -143,7 +145,7 @@ namespace MeltaRel.RemoteDisplay.Internal
 
             if( m_Width <= Int32.MaxValue && m_Height <= Int32.MaxValue )
             {
-                bitmap = new Bitmap( (Int32)m_Width, (Int32)m_Height, PixelFormat.Format16bppRgb565 );
+                bitmap = new Bitmap( (Int32)m_Width, (Int32)m_Height, m_BitmapPixelFormat );
                 CopyBitmapBufferToBitmap(bitmap);
             }
             else
@@ -286,23 +288,35 @@ namespace MeltaRel.RemoteDisplay.Internal
                 {
                     throw new RuntimeError( "Incorrect bitmap width." );
                 }
-                else if( bitmap.PixelFormat != m_PixelFormat )
+                else if( bitmap.PixelFormat != m_BitmapPixelFormat )
                 {
                     throw new RuntimeError( "Incorrect bitmap pixelformat." );
                 }
 
-                System.Drawing.Imaging.BitmapData bitmapData = bitmap.LockBits(new Rectangle(0, 0, (int)m_Width, (int)m_Height), ImageLockMode.ReadWrite, m_PixelFormat);
+                System.Drawing.Imaging.BitmapData bitmapData = bitmap.LockBits(new Rectangle(0, 0, (int)m_Width, (int)m_Height), ImageLockMode.ReadWrite, m_BitmapPixelFormat);
 
                 try
                 {
-                    // This copies the whole buffer contiguously, which is only correct when stride
-                    // equals width × 2, e.g. at even widths.
-                    if( (Int64)m_BitmapBuffer.Length > (Int64)Math.Abs(bitmapData.Stride) * bitmapData.Height )
+                    // Copies row by row, each row starting one stride after the last, with 4
+                    // bytes per pixel.
+                    if( (Int64)m_Width * 4 > (Int64)Math.Abs(bitmapData.Stride) )
                     {
                         throw new RuntimeError( "Bitmap data exceeds bitmap size." );
                     }
 
-                    Marshal.Copy(m_BitmapBuffer, 0, bitmapData.Scan0, m_BitmapBuffer.Length);
+                    Int32[] row = new Int32[m_Width];
+                    for( Int32 y = 0; y < m_Height; y++ )
+                    {
+                        for( Int32 x = 0; x < m_Width; x++ )
+                        {
+                            // The 5- and 6-bit fields are scaled to 8 bits by repeating their top
+                            // bits, so 0x1F gives 0xFF and 0x10 gives 0x84.
+                            Int32 word = BitConverter.ToUInt16( m_BitmapBuffer, (y * (Int32)m_Width + x) * m_WordSize );
+                            Int32 red = word >> 11, green = (word >> 5) & 0x3F, blue = word & 0x1F;
+                            row[x] = ((red << 3 | red >> 2) << 16) | ((green << 2 | green >> 4) << 8) | (blue << 3 | blue >> 2);
+                        }
+                        Marshal.Copy(row, 0, IntPtr.Add(bitmapData.Scan0, y * bitmapData.Stride), row.Length);
+                    }
                 }
                 finally
                 {

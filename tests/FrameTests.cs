@@ -1,7 +1,10 @@
 using System.Drawing;
+using System.IO;
 using System.Net.Sockets;
 
 using MeltaRel.Common;
+using MeltaRel.Common.Exceptions;
+using MeltaRel.RemoteDisplay;
 using MeltaRel.RemoteDisplay.Internal;
 using Xunit;
 
@@ -21,28 +24,64 @@ namespace RemoteDisplayLibrary.Tests
         }
 
         [Fact]
-        public void RectFrameThroughTheBufferGivesABitmapOfItsColours()
+        public void RowUpdateAndMultiWordFramesChangeOnlyTheirRowsAndSpans()
         {
             var peer = new Peer();
             NetworkStream display;
             Connection connection = Peer.Connect(peer.Display, out display);
-            byte[] header = Peer.Header(4, 3);
-            display.Write(header, 0, header.Length);
-            // One row of each colour, the last colour on the bottom row only.
-            byte[] frame = Peer.Rect(4, Words[0], 4, Words[1], 2, Words[2], 2, Words[3]);
-            display.Write(frame, 0, frame.Length);
+            var receiver = new ScreenReceiver(connection);
+            var observer = new ControlTests.Observer();
+            receiver.Attach(observer);
+            display.Write(Peer.Header(4, 3), 0, 304);
+            receiver.Start();
+            ushort red = Words[0], green = Words[1], blue = Words[2], grey = Words[3];
 
-            var buffer = new BitmapBuffer(missed => { });
-            buffer.Initialize(connection);
-            buffer.ReceiveBitmapData();
-            Bitmap bitmap;
-            buffer.GenerateBitmap(out bitmap);
+            foreach (byte[] frame in new[] {
+                Peer.Rect(12, red),
+                // Row 1 becomes green, green, blue, blue.
+                Peer.Frame(2, 1, 4, 2, green, 2, blue, 0xFFFF),
+                // Row 2 from word 1: grey, grey.
+                Peer.Frame(3, 2, 1, 2, 2, grey, 0xFFFF) })
+            {
+                display.Write(frame, 0, frame.Length);
+                Assert.True(observer.Updated.WaitOne(Peer.Timeout));
+            }
 
-            AssertPixel(bitmap, 3, 0, Colors[0]);
-            AssertPixel(bitmap, 0, 1, Colors[1]);
-            AssertPixel(bitmap, 1, 2, Colors[2]);
-            AssertPixel(bitmap, 2, 2, Colors[3]);
+            Color[] expected = {
+                Colors[0], Colors[0], Colors[0], Colors[0],
+                Colors[1], Colors[1], Colors[2], Colors[2],
+                Colors[0], Colors[3], Colors[3], Colors[0] };
+            for (int i = 0; i < expected.Length; i++)
+                AssertPixel(receiver.CurrentScreen, i % 4, i / 4, expected[i]);
             connection.Disconnect(100);
+            receiver.Stop();
+        }
+
+        [Fact]
+        public void BadHeadersAndFramesAreRefusedWithRuntimeError()
+        {
+            var peer = new Peer();
+            NetworkStream display;
+            Connection connection = Peer.Connect(peer.Display, out display);
+            display.Write(Peer.Header(4, 3, 0x6A6D6D06), 0, 304);
+            Assert.Throws<RuntimeError>(() => new ScreenReceiver(connection).Start());
+            connection.Disconnect(100);
+
+            var header = new BitmapHeader();
+            header.ReadFrom(new MemoryStream(Peer.Header(4, 3)));
+            var previous = new BitmapData(header);
+            foreach (byte[] frame in new[] {
+                // Runs past the bitmap's end, in a full frame and in a row.
+                Peer.Rect(12, Words[0], 1, Words[1]),
+                Peer.Frame(2, 2, 2, 5, Words[0], 0xFFFF),
+                // An odd word count leaves a repeat count without its word.
+                Peer.Rect(12, Words[0], 1),
+                // Palette and unknown object types.
+                Peer.Frame(1, 0),
+                Peer.Frame(7, 0) })
+            {
+                Assert.Throws<RuntimeError>(() => new BitmapData(header).ReadFrom(new MemoryStream(frame), previous));
+            }
         }
     }
 }

@@ -93,7 +93,7 @@ namespace RemoteDisplayLibrary.Tests
             control.Stop();
 
             Assert.True(disconnected.WaitOne(0));
-            Assert.Equal(-1, display.ReadByte());
+            Assert.Equal(-1, Peer.Within(display.ReadByte));
             Assert.False(Running(control.ScreenReceiver, "m_ReceiveThread"));
             Assert.False(Running(control.ScreenReceiver, "m_UpdateThread"));
             Assert.False(Running(control.KeyTransmitter, "m_transmitterThread"));

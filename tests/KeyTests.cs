@@ -33,8 +33,8 @@ namespace RemoteDisplayLibrary.Tests
             var reader = new BinaryReader(display);
             foreach (ushort code in new ushort[] { 1, 22, 49 })
             {
-                Assert.Equal(0x8000, reader.ReadUInt16());
-                Assert.Equal(code, reader.ReadUInt16());
+                Assert.Equal(0x8000, Peer.Within(reader.ReadUInt16));
+                Assert.Equal(code, Peer.Within(reader.ReadUInt16));
             }
             control.Stop();
         }

@@ -40,7 +40,6 @@ namespace RemoteDisplayLibrary.Tests
             var accept = listener.AcceptTcpClientAsync();
             Assert(accept.Wait(Timeout), "nothing connected");
             NetworkStream stream = accept.Result.GetStream();
-            stream.ReadTimeout = Timeout;
             if (first != null)
                 stream.Write(first, 0, first.Length);
             return stream;
@@ -62,14 +61,32 @@ namespace RemoteDisplayLibrary.Tests
 
         public static string ReadLine(Stream stream)
         {
-            var line = new StringBuilder();
-            for (int b = stream.ReadByte(); b != '\n'; b = stream.ReadByte())
+            return Within(() =>
             {
-                if (b < 0)
-                    return null;
-                line.Append((char)b);
-            }
-            return line.ToString();
+                var line = new StringBuilder();
+                for (int b = stream.ReadByte(); b != '\n' && b >= 0; b = stream.ReadByte())
+                    line.Append((char)b);
+                return line.ToString();
+            });
+        }
+
+        /// <summary>
+        /// Runs a read on a thread of its own, so a read that never ends fails the test.
+        /// </summary>
+        public static T Within<T>(Func<T> read)
+        {
+            T result = default(T);
+            Exception error = null;
+            var thread = new Thread(() =>
+            {
+                try { result = read(); }
+                catch (Exception e) { error = e; }
+            }) { IsBackground = true };
+            thread.Start();
+            Assert(thread.Join(Timeout), "no answer");
+            if (error != null)
+                throw error;
+            return result;
         }
 
         public static byte[] Header(uint width, uint height, uint magic = 0x6A6D6D05)
@@ -131,9 +148,10 @@ namespace RemoteDisplayLibrary.Tests
             while (true)
             {
                 NetworkStream stream = Scpi.AcceptTcpClient().GetStream();
+                var reader = new StreamReader(stream, Encoding.ASCII);
                 try
                 {
-                    for (string line = ReadLine(stream); line != null; line = ReadLine(stream))
+                    for (string line = reader.ReadLine(); line != null; line = reader.ReadLine())
                     {
                         if (line == "SYSTem:ERRor?")
                         {

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Net.Sockets;
-using System.Reflection;
 using System.Threading;
 
 using MeltaRel.Common;
@@ -16,12 +15,11 @@ namespace RemoteDisplayLibrary.Tests
     {
         internal class Observer : IScreenObserver
         {
-            public readonly AutoResetEvent Updated = new AutoResetEvent(false);
+            public readonly AutoResetEvent Updated = new AutoResetEvent(false), Missed = new AutoResetEvent(false);
 
             public void Notify(ScreenReceiver subject, bool newScreen)
             {
-                if (newScreen)
-                    Updated.Set();
+                (newScreen ? Updated : Missed).Set();
             }
         }
 
@@ -43,6 +41,7 @@ namespace RemoteDisplayLibrary.Tests
             control.OnSCPIDisconnected = c => events.Add("SCPI disconnected");
             control.OnRemoteDisplayConnecting = c => events.Add("display connecting");
             control.OnRemoteDisplayConnected = c => events.Add("display connected");
+            var screenAndKeyPad = new ScreenAndKeyPad(control, new FshKeyLabelTable(), 0, 0, false);
             var observer = new Observer();
             control.ScreenReceiver.Attach(observer);
 
@@ -56,6 +55,7 @@ namespace RemoteDisplayLibrary.Tests
             Assert.True(observer.Updated.WaitOne(Peer.Timeout));
             FrameTests.AssertPixel(control.ScreenReceiver.CurrentScreen, 1, 0, FrameTests.Colors[1]);
             FrameTests.AssertPixel(control.ScreenReceiver.CurrentScreen, 1, 1, FrameTests.Colors[3]);
+            Assert.Same(control.ScreenReceiver.CurrentScreen, Peer.Find<ScreenDisplayer>(screenAndKeyPad).Single().Image);
             Assert.Equal(new[] { "SCPI connecting", "SCPI connected", "SCPI disconnected", "display connecting", "display connected" }, events);
             control.Stop();
         }
@@ -101,8 +101,7 @@ namespace RemoteDisplayLibrary.Tests
 
         static bool Running(object owner, string threadField)
         {
-            var thread = (StoppableThread)owner.GetType().GetField(threadField, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
-            return thread.IsRunning();
+            return ((StoppableThread)Peer.Field(owner, threadField)).IsRunning();
         }
     }
 }

@@ -1,6 +1,7 @@
 using System.Drawing;
 using System.IO;
 using System.Net.Sockets;
+using System.Threading;
 
 using MeltaRel.Common;
 using MeltaRel.Common.Exceptions;
@@ -53,6 +54,36 @@ namespace RemoteDisplayLibrary.Tests
                 Colors[0], Colors[3], Colors[3], Colors[0] };
             for (int i = 0; i < expected.Length; i++)
                 AssertPixel(receiver.CurrentScreen, i % 4, i / 4, expected[i]);
+            connection.Disconnect(100);
+            receiver.Stop();
+        }
+
+        [Fact]
+        public void AFrameThatFindsTheBufferBusyIsSkippedThenShownByTheNextUpdate()
+        {
+            var peer = new Peer();
+            NetworkStream display;
+            Connection connection = Peer.Connect(peer.Display, out display);
+            var receiver = new ScreenReceiver(connection);
+            var observer = new ControlTests.Observer();
+            receiver.Attach(observer);
+            display.Write(Peer.Header(1, 1), 0, 304);
+            receiver.Start();
+            byte[] red = Peer.Rect(1, Words[0]), green = Peer.Rect(1, Words[1]);
+            display.Write(red, 0, red.Length);
+            Assert.True(observer.Updated.WaitOne(Peer.Timeout));
+
+            object buffer = Peer.Field(receiver, "m_BitmapBuffer");
+            var mutex = (Mutex)Peer.Field(buffer, "m_Mutex");
+            mutex.WaitOne();
+            display.Write(green, 0, green.Length);
+            Assert.True(observer.Missed.WaitOne(Peer.Timeout));
+            Assert.Equal(1u, receiver.NumberOfSkippedFramess);
+            mutex.ReleaseMutex();
+
+            Assert.True(observer.Updated.WaitOne(Peer.Timeout));
+            AssertPixel(receiver.CurrentScreen, 0, 0, Colors[1]);
+            Assert.Equal(0u, receiver.NumberOfSkippedFramess);
             connection.Disconnect(100);
             receiver.Stop();
         }

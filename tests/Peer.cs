@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Text;
 using System.Threading;
 using System.Windows.Forms;
@@ -128,6 +129,14 @@ namespace RemoteDisplayLibrary.Tests
         public static void Click(Control parent, KeyId key)
         {
             Find<KeyPadButton>(parent).Single(b => b.KeyId == key).PerformClick();
+        }
+
+        /// <summary>
+        /// A private field, for the tests that look inside the receiver's threads and buffer.
+        /// </summary>
+        public static object Field(object owner, string name)
+        {
+            return owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
         }
 
         public static void Assert(bool condition, string message)

@@ -24,17 +24,26 @@ namespace RemoteDisplayLibrary.Tests
                 Assert.Equal(expected.ToArgb(), bitmap.GetPixel(x, y).ToArgb());
         }
 
+        /// <summary>
+        /// A started ScreenReceiver on a connection whose peer end has sent a header of that size.
+        /// </summary>
+        static ScreenReceiver Started(uint width, uint height, ControlTests.Observer observer, out Connection connection, out NetworkStream display)
+        {
+            connection = Peer.Connect(new Peer().Display, out display);
+            var receiver = new ScreenReceiver(connection);
+            receiver.Attach(observer);
+            display.Write(Peer.Header(width, height), 0, 304);
+            receiver.Start();
+            return receiver;
+        }
+
         [Fact]
         public void RowUpdateAndMultiWordFramesChangeOnlyTheirRowsAndSpans()
         {
-            var peer = new Peer();
-            NetworkStream display;
-            Connection connection = Peer.Connect(peer.Display, out display);
-            var receiver = new ScreenReceiver(connection);
             var observer = new ControlTests.Observer();
-            receiver.Attach(observer);
-            display.Write(Peer.Header(4, 3), 0, 304);
-            receiver.Start();
+            Connection connection;
+            NetworkStream display;
+            ScreenReceiver receiver = Started(4, 3, observer, out connection, out display);
             ushort red = Words[0], green = Words[1], blue = Words[2], grey = Words[3];
 
             foreach (byte[] frame in new[] {
@@ -61,14 +70,10 @@ namespace RemoteDisplayLibrary.Tests
         [Fact]
         public void AFrameThatFindsTheBufferBusyIsSkippedThenShownByTheNextUpdate()
         {
-            var peer = new Peer();
-            NetworkStream display;
-            Connection connection = Peer.Connect(peer.Display, out display);
-            var receiver = new ScreenReceiver(connection);
             var observer = new ControlTests.Observer();
-            receiver.Attach(observer);
-            display.Write(Peer.Header(1, 1), 0, 304);
-            receiver.Start();
+            Connection connection;
+            NetworkStream display;
+            ScreenReceiver receiver = Started(1, 1, observer, out connection, out display);
             byte[] red = Peer.Rect(1, Words[0]), green = Peer.Rect(1, Words[1]);
             display.Write(red, 0, red.Length);
             Assert.True(observer.Updated.WaitOne(Peer.Timeout));

@@ -88,12 +88,18 @@ namespace MeltaRel.RemoteDisplay
 
         public void Attach(IScreenObserver observer)
         {
-            m_Observers.Add(observer, /* don't care */ 0);
+            lock (m_Observers)
+            {
+                m_Observers.Add(observer, /* don't care */ 0);
+            }
         }
 
         public void Detach(IScreenObserver observer)
         {
-            m_Observers.Remove(observer);
+            lock (m_Observers)
+            {
+                m_Observers.Remove(observer);
+            }
         }
 
         /// <summary>
@@ -112,10 +118,16 @@ namespace MeltaRel.RemoteDisplay
 
         void Notify(bool newScreen)
         {
-            // Observers are called on whichever thread raised the update or the missed frame.
-            foreach (var observer in m_Observers)
+            // Observers are called on whichever thread raised the update or the missed frame, from
+            // a copy of the set, so they may attach or detach meanwhile.
+            List<IScreenObserver> observers;
+            lock (m_Observers)
             {
-                observer.Key.Notify(this, newScreen);
+                observers = new List<IScreenObserver>(m_Observers.Keys);
+            }
+            foreach (var observer in observers)
+            {
+                observer.Notify(this, newScreen);
             }
         }
 

@@ -23,6 +23,14 @@ namespace RemoteDisplayLibrary.Tests
             }
         }
 
+        internal class Detacher : IScreenObserver
+        {
+            public void Notify(ScreenReceiver subject, bool newScreen)
+            {
+                subject.Detach(this);
+            }
+        }
+
         readonly Peer m_Peer = new Peer();
 
         RemoteDisplayControl Control(Connection bspConnection = null)

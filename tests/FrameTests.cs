@@ -78,6 +78,8 @@ namespace RemoteDisplayLibrary.Tests
             display.Write(red, 0, red.Length);
             Assert.True(observer.Updated.WaitOne(Peer.Timeout));
 
+            // An observer that detaches itself on hearing of the skipped frame.
+            receiver.Attach(new ControlTests.Detacher());
             object buffer = Peer.Field(receiver, "m_BitmapBuffer");
             var mutex = (Mutex)Peer.Field(buffer, "m_Mutex");
             mutex.WaitOne();

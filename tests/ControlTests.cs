@@ -16,10 +16,16 @@ namespace RemoteDisplayLibrary.Tests
         internal class Observer : IScreenObserver
         {
             public readonly AutoResetEvent Updated = new AutoResetEvent(false), Missed = new AutoResetEvent(false);
+            /// <summary>
+            /// Holds the update thread in Notify while it is reset.
+            /// </summary>
+            public readonly ManualResetEvent Gate = new ManualResetEvent(true);
 
             public void Notify(ScreenReceiver subject, bool newScreen)
             {
                 (newScreen ? Updated : Missed).Set();
+                if (newScreen)
+                    Gate.WaitOne(Peer.Timeout);
             }
         }
 

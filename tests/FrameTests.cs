@@ -73,8 +73,9 @@ namespace RemoteDisplayLibrary.Tests
             var observer = new ControlTests.Observer();
             Connection connection;
             NetworkStream display;
-            ScreenReceiver receiver = Started(1, 1, observer, out connection, out display);
-            byte[] red = Peer.Rect(1, Words[0]), green = Peer.Rect(1, Words[1]);
+            ScreenReceiver receiver = Started(1, 2, observer, out connection, out display);
+            byte[] red = Peer.Rect(2, Words[0]), green = Peer.Rect(2, Words[1]), grey = Peer.Rect(2, Words[3]);
+            byte[] blueRow = Peer.Frame(2, 1, 2, 1, Words[2], 0xFFFF);
             display.Write(red, 0, red.Length);
             Assert.True(observer.Updated.WaitOne(Peer.Timeout));
 
@@ -91,8 +92,34 @@ namespace RemoteDisplayLibrary.Tests
             Assert.True(observer.Updated.WaitOne(Peer.Timeout));
             AssertPixel(receiver.CurrentScreen, 0, 0, Colors[1]);
             Assert.Equal(0u, receiver.NumberOfSkippedFramess);
+
+            // A row update builds on the frame that was skipped.
+            display.Write(blueRow, 0, blueRow.Length);
+            Assert.True(observer.Updated.WaitOne(Peer.Timeout));
+            AssertPixel(receiver.CurrentScreen, 0, 0, Colors[1]);
+            AssertPixel(receiver.CurrentScreen, 0, 1, Colors[2]);
+
+            // With the update thread held, a frame is skipped and a later one arrives: the later
+            // one is what the screen shows once the thread goes on.
+            observer.Gate.Reset();
+            display.Write(red, 0, red.Length);
+            Assert.True(observer.Updated.WaitOne(Peer.Timeout));
+            mutex.WaitOne();
+            display.Write(green, 0, green.Length);
+            Assert.True(observer.Missed.WaitOne(Peer.Timeout));
+            mutex.ReleaseMutex();
+            display.Write(grey, 0, grey.Length);
+            observer.Gate.Set();
+            while (!Shows(receiver.CurrentScreen, Colors[3]))
+                Assert.True(observer.Updated.WaitOne(Peer.Timeout));
             connection.Disconnect(100);
             receiver.Stop();
+        }
+
+        static bool Shows(Bitmap bitmap, Color expected)
+        {
+            lock (bitmap)
+                return bitmap.GetPixel(0, 0).ToArgb() == expected.ToArgb();
         }
 
         [Fact]

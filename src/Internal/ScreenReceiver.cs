@@ -147,6 +147,25 @@ namespace MeltaRel.RemoteDisplay.Internal
 				if (m_Connection == null || m_Connection.Stream == null)
 					throw new Common.Exceptions.RuntimeError("Bitmap buffer not initialized.");
 
+				// A skipped frame still waits in the write slot. It is swapped in before this frame
+				// overwrites the slot, so WriteToBitmap never swaps in a slot that is being read into.
+				if (FramessSkipped > 0)
+				{
+					m_Mutex.WaitOne();
+					try
+					{
+						if (FramessSkipped > 0)
+						{
+							SwapBuffer();
+							FramessSkipped = 0;
+						}
+					}
+					finally
+					{
+						m_Mutex.ReleaseMutex();
+					}
+				}
+
 				// The previous frame is passed in, so ReadFrom can build on it rather than needing
 				// a full frame.
 				BitmapData lastWrittenData = (m_LastWrittenIndex != -1 ? (BitmapData)m_BitmapData[m_LastWrittenIndex] : null);
@@ -156,7 +175,8 @@ namespace MeltaRel.RemoteDisplay.Internal
 					);
 				m_LastWrittenIndex = m_WriteIndex;
 				// Waits at most 50 ms so that a slow GUI reader cannot stall the network reader.
-				// On timeout the frame counts as skipped and is swapped in later by WriteToBitmap.
+				// On timeout the frame counts as skipped and is swapped in later by WriteToBitmap,
+				// or before the next frame is read.
 				bool success = m_Mutex.WaitOne(50,false);
 				if (success)
 				{

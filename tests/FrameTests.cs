@@ -63,7 +63,11 @@ namespace RemoteDisplayLibrary.Tests
                 Colors[0], Colors[3], Colors[3], Colors[0] };
             for (int i = 0; i < expected.Length; i++)
                 AssertPixel(receiver.CurrentScreen, i % 4, i / 4, expected[i]);
-            connection.Disconnect(100);
+
+            // The instrument going away ends the receive thread.
+            display.Close();
+            Assert.True(((StoppableThread)Peer.Field(receiver, "m_ReceiveThread")).WaitForStopped(Peer.Timeout));
+            Assert.False(connection.IsConnected());
             receiver.Stop();
         }
 

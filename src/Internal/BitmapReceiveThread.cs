@@ -27,6 +27,12 @@ namespace MeltaRel.RemoteDisplay.Internal
                     // several frames may collapse into one signal.
                     NewDataReceived.Set();
                 }
+                catch( System.IO.IOException )
+                {
+                    // The buffer has dropped the connection and so reported it; every later read
+                    // would fail too.
+                    break;
+                }
                 catch( Exception )
                 {
                     

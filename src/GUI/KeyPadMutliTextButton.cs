@@ -174,6 +174,7 @@ namespace MeltaRel.RemoteDisplay.GUI
 
                         brush.Dispose();
                         whiteBrush.Dispose();
+                        smallFont.Dispose();
 
                         #endregion
                     }

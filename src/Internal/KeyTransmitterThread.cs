@@ -67,7 +67,15 @@ namespace MeltaRel.RemoteDisplay.Internal
                             }
 
                             keyEventCount--;
-                            m_KeySendMethod.Send(keyId);
+                            try
+                            {
+                                m_KeySendMethod.Send(keyId);
+                            }
+                            catch (Exception)
+                            {
+                                // A key that fails to go out is lost; the keys counted after it
+                                // are still sent in this pass.
+                            }
                         }
                     }
                 }

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using MeltaRel.Common;
-using MeltaRelDrawing = System.Drawing;
+using System.Drawing;
 using MeltaRel.RemoteDisplay.Internal;
 using System.Threading;
 using MeltaRel.Common.Exceptions;
@@ -40,7 +40,7 @@ namespace MeltaRel.RemoteDisplay
             m_ReceiveThread = new BitmapReceiveThread(m_BitmapBuffer, m_NewBitmapDataReceivedEvent);
         }
 
-        public MeltaRelDrawing.Bitmap CurrentScreen
+        public Bitmap CurrentScreen
         {
             get { return m_UpdateThread.CurrentBitmap; }
         }

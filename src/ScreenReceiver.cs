@@ -45,9 +45,9 @@ namespace MeltaRel.RemoteDisplay
             get { return m_UpdateThread.CurrentBitmap; }
         }
 
-        public uint NumberOfSkippedFramess
+        public uint NumberOfSkippedFrames
         {
-            get { return m_BitmapBuffer.NumberOfSkippedFramess; }
+            get { return m_BitmapBuffer.NumberOfSkippedFrames; }
         }
 
         /// <summary>
@@ -106,7 +106,7 @@ namespace MeltaRel.RemoteDisplay
         /// A missed frame notifies observers with newScreen false, so they can refresh the skipped
         /// count without repainting.
         /// </summary>
-        void OnMissedFrames(uint nrOfMissedFramess)
+        void OnMissedFrames(uint nrOfMissedFrames)
         {
             Notify(false);
         }

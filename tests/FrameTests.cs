@@ -90,12 +90,12 @@ namespace RemoteDisplayLibrary.Tests
             mutex.WaitOne();
             display.Write(green, 0, green.Length);
             Assert.True(observer.Missed.WaitOne(Peer.Timeout));
-            Assert.Equal(1u, receiver.NumberOfSkippedFramess);
+            Assert.Equal(1u, receiver.NumberOfSkippedFrames);
             mutex.ReleaseMutex();
 
             Assert.True(observer.Updated.WaitOne(Peer.Timeout));
             AssertPixel(receiver.CurrentScreen, 0, 0, Colors[1]);
-            Assert.Equal(0u, receiver.NumberOfSkippedFramess);
+            Assert.Equal(0u, receiver.NumberOfSkippedFrames);
 
             // A row update builds on the frame that was skipped.
             display.Write(blueRow, 0, blueRow.Length);

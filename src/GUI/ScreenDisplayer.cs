@@ -12,7 +12,7 @@ namespace MeltaRel.RemoteDisplay.GUI
     /// </summary>
     public class ScreenDisplayer : PictureBox, IScreenObserver
     {
-        public delegate void UpdateSkippedFramesDelegate(uint nrOfSkippedFramess);
+        public delegate void UpdateSkippedFramesDelegate(uint nrOfSkippedFrames);
 
         Size m_DefaultSize;
         ScreenReceiver m_ScreenReceiver;
@@ -84,7 +84,7 @@ namespace MeltaRel.RemoteDisplay.GUI
             // The skipped count is reported on every notification, for both new and missed frames.
             if (UpdateSkippedFrames != default(UpdateSkippedFramesDelegate))
             {
-                UpdateSkippedFrames(subject.NumberOfSkippedFramess);
+                UpdateSkippedFrames(subject.NumberOfSkippedFrames);
             }
         }
 

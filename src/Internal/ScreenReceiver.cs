@@ -75,7 +75,7 @@ namespace MeltaRel.RemoteDisplay.Internal
 			m_BitmapHeader = new BitmapHeader();
 			m_Mutex = new System.Threading.Mutex();
 			m_SkippedMutex = new System.Threading.Mutex();
-			m_FramessSkipped = 0;
+			m_FramesSkipped = 0;
 			m_LastWrittenIndex = -1;
 		}
 
@@ -92,11 +92,11 @@ namespace MeltaRel.RemoteDisplay.Internal
 				throw new Common.Exceptions.RuntimeError("Receive queue failed to initialize.");
 		}
 
-		public uint NumberOfSkippedFramess
+		public uint NumberOfSkippedFrames
 		{
 			get
 			{
-				return FramessSkipped;
+				return FramesSkipped;
 			}
 		}
 
@@ -127,10 +127,10 @@ namespace MeltaRel.RemoteDisplay.Internal
 			{
 				// A skipped frame means the receiver finished a frame without swapping, so the
 				// newest data is still in the write slot. Swapping here shows it.
-				if (FramessSkipped > 0)
+				if (FramesSkipped > 0)
 				{
 					SwapBuffer();
-					FramessSkipped = 0;
+					FramesSkipped = 0;
 				}
 				m_BitmapData[m_ReadIndex].WriteTo(bitmap);
 			}
@@ -149,15 +149,15 @@ namespace MeltaRel.RemoteDisplay.Internal
 
 				// A skipped frame still waits in the write slot. It is swapped in before this frame
 				// overwrites the slot, so WriteToBitmap never swaps in a slot that is being read into.
-				if (FramessSkipped > 0)
+				if (FramesSkipped > 0)
 				{
 					m_Mutex.WaitOne();
 					try
 					{
-						if (FramessSkipped > 0)
+						if (FramesSkipped > 0)
 						{
 							SwapBuffer();
-							FramessSkipped = 0;
+							FramesSkipped = 0;
 						}
 					}
 					finally
@@ -191,8 +191,8 @@ namespace MeltaRel.RemoteDisplay.Internal
 				}
 				else
 				{
-					FramessSkipped += 1;
-					m_OnMissedFrames(FramessSkipped);
+					FramesSkipped += 1;
+					m_OnMissedFrames(FramesSkipped);
 				}
 			}
 			catch (System.IO.IOException)
@@ -207,19 +207,19 @@ namespace MeltaRel.RemoteDisplay.Internal
 		/// Guarded by its own mutex because it is written from both the receive thread and the GUI
 		/// thread.
 		/// </summary>
-		private uint FramessSkipped
+		private uint FramesSkipped
 		{
 			get
 			{
 				m_SkippedMutex.WaitOne();
-				uint skipped = m_FramessSkipped;
+				uint skipped = m_FramesSkipped;
 				m_SkippedMutex.ReleaseMutex();
 				return skipped;
 			}
 			set
 			{
 				m_SkippedMutex.WaitOne();
-				m_FramessSkipped = value;
+				m_FramesSkipped = value;
 				m_SkippedMutex.ReleaseMutex();
 			}
 		}
@@ -236,7 +236,7 @@ namespace MeltaRel.RemoteDisplay.Internal
 		private int m_ReadIndex;
 		private int m_WriteIndex;
 		private int m_LastWrittenIndex;
-		private uint m_FramessSkipped;
+		private uint m_FramesSkipped;
 		private System.Threading.Mutex m_SkippedMutex;
 		private OnMissedFramesDelegate m_OnMissedFrames;
 	}

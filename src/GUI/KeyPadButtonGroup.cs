@@ -80,9 +80,9 @@ namespace MeltaRel.RemoteDisplay.GUI
 
 			foreach(KeyValuePair<int, KeyPadButton> entry in m_KeyDictionary)
 			{
-				int tabIndex = (int) entry.Key;
-				KeyPadButton button = (KeyPadButton) entry.Value;
-				KeyInfo ki = (KeyInfo) m_KeyInfoList[tabIndex];
+				int tabIndex = entry.Key;
+				KeyPadButton button = entry.Value;
+				KeyInfo ki = m_KeyInfoList[tabIndex];
 
 				// Child positions truncate toward zero while the panel itself rounds (+0.5), so a
 				// key edge can sit up to one pixel short of the panel edge. For example, Left 33

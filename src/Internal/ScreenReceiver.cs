@@ -168,7 +168,7 @@ namespace MeltaRel.RemoteDisplay.Internal
 
 				// The previous frame is passed in, so ReadFrom can build on it rather than needing
 				// a full frame.
-				BitmapData lastWrittenData = (m_LastWrittenIndex != -1 ? (BitmapData)m_BitmapData[m_LastWrittenIndex] : null);
+				BitmapData lastWrittenData = (m_LastWrittenIndex != -1 ? m_BitmapData[m_LastWrittenIndex] : null);
 				m_BitmapData[m_WriteIndex].ReadFrom(
                     m_Connection.Stream,
 					lastWrittenData

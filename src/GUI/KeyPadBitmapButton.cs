@@ -1,7 +1,6 @@
 using System.Windows.Forms;
 using System.IO;
 using System.Drawing;
-using System.Reflection;
 
 namespace MeltaRel.RemoteDisplay.GUI
 {
@@ -17,9 +16,6 @@ namespace MeltaRel.RemoteDisplay.GUI
             : base(keyId)
         {
             m_resourceName = resourceName;
-
-            Assembly asm = Assembly.GetExecutingAssembly();
-            string[] all = asm.GetManifestResourceNames();
 
             // The resource name is prefixed with the library's resources namespace, so callers
             // pass only the file name.

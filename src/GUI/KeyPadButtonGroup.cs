@@ -197,16 +197,14 @@ namespace MeltaRel.RemoteDisplay.GUI
 		/// </summary>
 		protected void ScaleLocation(double xScaling, double yScaling)
 		{
-			Point p = InitialLocation;
-			int newX = (int)(p.X * xScaling + 0.5);
+			int newX = (int)(InitialLocation.X * xScaling + 0.5);
 			int newY = (int)(InitialLocation.Y * yScaling + 0.5);
 			Location = new Point(newX,newY);
 		}
 
 		protected void ScaleSize(double xScaling, double yScaling)
 		{
-			Size s = InitialSize;
-			int newW = (int)(s.Width * xScaling + 0.5);
+			int newW = (int)(InitialSize.Width * xScaling + 0.5);
 			int newH = (int)(InitialSize.Height * yScaling + 0.5);
 			Size = new Size(newW,newH);
 		}

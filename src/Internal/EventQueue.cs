@@ -36,8 +36,7 @@ namespace MeltaRel.RemoteDisplay.Internal
         /// </summary>
         public virtual T Dequeue()
         {
-            T result = queue.Dequeue();
-            return result;
+            return queue.Dequeue();
         }
 
         #endregion

@@ -45,8 +45,8 @@ namespace MeltaRel.RemoteDisplay.GUI.KeyGroup
             System.Drawing.Color textColor = Color.FromArgb(0, 0, 0);
             System.Drawing.Color color = Color.FromArgb(228, 228, 228);
 
-            System.Drawing.Color textColor1 = Color.FromArgb(0, 0, 0);
-            System.Drawing.Color color1 = Color.FromArgb(159, 166, 165);
+            System.Drawing.Color unitTextColor = Color.FromArgb(0, 0, 0);
+            System.Drawing.Color unitContainerColor = Color.FromArgb(159, 166, 165);
 
             // MultiText lets a button show every caption its label table gives for that key, for
             // example a digit together with its letters.
@@ -55,7 +55,7 @@ namespace MeltaRel.RemoteDisplay.GUI.KeyGroup
             AddKey(new KeyPadButtonGroup.KeyInfo(2, ButtonType.MultiText, "num_key_3", KeyId.VK_3, textColor, color));
             // VK_UNIT_1 reads from the table as GHz, -dBm and ( ). The button name carries only
             // the first of these.
-            AddKey(new KeyPadButtonGroup.KeyInfo(3, ButtonType.MultiText, "unit_key_ghz", KeyId.VK_UNIT_1, textColor1, color1));
+            AddKey(new KeyPadButtonGroup.KeyInfo(3, ButtonType.MultiText, "unit_key_ghz", KeyId.VK_UNIT_1, unitTextColor, unitContainerColor));
         }
     }
 
@@ -76,14 +76,14 @@ namespace MeltaRel.RemoteDisplay.GUI.KeyGroup
             System.Drawing.Color textColor = Color.FromArgb(0, 0, 0);
             System.Drawing.Color color = Color.FromArgb(228, 228, 228);
 
-            System.Drawing.Color textColor1 = Color.FromArgb(0, 0, 0);
-            System.Drawing.Color color1 = Color.FromArgb(159, 166, 165);
+            System.Drawing.Color unitTextColor = Color.FromArgb(0, 0, 0);
+            System.Drawing.Color unitContainerColor = Color.FromArgb(159, 166, 165);
 
             AddKey(new KeyPadButtonGroup.KeyInfo(0, ButtonType.MultiText, "num_key_4", KeyId.VK_4, textColor, color));
             AddKey(new KeyPadButtonGroup.KeyInfo(1, ButtonType.MultiText, "num_key_5", KeyId.VK_5, textColor, color));
             AddKey(new KeyPadButtonGroup.KeyInfo(2, ButtonType.MultiText, "num_key_6", KeyId.VK_6, textColor, color));
             // VK_UNIT_2 shows MHz, dBm and (m).
-            AddKey(new KeyPadButtonGroup.KeyInfo(3, ButtonType.MultiText, "unit_key_mhz", KeyId.VK_UNIT_2, textColor1, color1));
+            AddKey(new KeyPadButtonGroup.KeyInfo(3, ButtonType.MultiText, "unit_key_mhz", KeyId.VK_UNIT_2, unitTextColor, unitContainerColor));
         }
     }
 
@@ -104,14 +104,14 @@ namespace MeltaRel.RemoteDisplay.GUI.KeyGroup
             System.Drawing.Color textColor = Color.FromArgb(0, 0, 0);
             System.Drawing.Color color = Color.FromArgb(228, 228, 228);
 
-            System.Drawing.Color textColor1 = Color.FromArgb(0, 0, 0);
-            System.Drawing.Color color1 = Color.FromArgb(159, 166, 165);
+            System.Drawing.Color unitTextColor = Color.FromArgb(0, 0, 0);
+            System.Drawing.Color unitContainerColor = Color.FromArgb(159, 166, 165);
 
             AddKey(new KeyPadButtonGroup.KeyInfo(0, ButtonType.MultiText, "num_key_7", KeyId.VK_7, textColor, color));
             AddKey(new KeyPadButtonGroup.KeyInfo(1, ButtonType.MultiText, "num_key_8", KeyId.VK_8, textColor, color));
             AddKey(new KeyPadButtonGroup.KeyInfo(2, ButtonType.MultiText, "num_key_9", KeyId.VK_9, textColor, color));
             // VK_UNIT_3 has an empty second caption, so its button shows only kHz and (u).
-            AddKey(new KeyPadButtonGroup.KeyInfo(3, ButtonType.MultiText, "unit_key_khz", KeyId.VK_UNIT_3, textColor1, color1));
+            AddKey(new KeyPadButtonGroup.KeyInfo(3, ButtonType.MultiText, "unit_key_khz", KeyId.VK_UNIT_3, unitTextColor, unitContainerColor));
         }
     }
 }

@@ -41,11 +41,10 @@ namespace MeltaRel.RemoteDisplay.GUI
             Panel2MinSize = 0;
 			Panel1MinSize = 0;
 			int padding = 2;
-			// Four paddings cover the top and bottom of both panes. This local shadows the Height
-			// property until Size is assigned.
-			int Height = 4 * padding + SplitterWidth + m_ScreenDisplayer.Height + m_KeyPad.Height;
-			int Width  = 2 * padding + m_ScreenDisplayer.Width;
-			Size = new Size(Width, Height);
+			// Four paddings cover the top and bottom of both panes.
+			int height = 4 * padding + SplitterWidth + m_ScreenDisplayer.Height + m_KeyPad.Height;
+			int width  = 2 * padding + m_ScreenDisplayer.Width;
+			Size = new Size(width, height);
 			// The height is required to be even; an odd total throws rather than building the
 			// control.
 			if(Size.Height%2!=0)

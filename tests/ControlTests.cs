@@ -17,14 +17,17 @@ namespace RemoteDisplayLibrary.Tests
         {
             public readonly AutoResetEvent Updated = new AutoResetEvent(false), Missed = new AutoResetEvent(false);
             /// <summary>
-            /// Holds the update thread in Notify while it is reset.
+            /// Holds the update thread in Notify if it was reset before the update was signalled.
             /// </summary>
             public readonly ManualResetEvent Gate = new ManualResetEvent(true);
 
             public void Notify(ScreenReceiver subject, bool newScreen)
             {
+                // Read before Set: a reset that the test makes once it is signalled holds the next
+                // update, not this one.
+                bool hold = newScreen && !Gate.WaitOne(0);
                 (newScreen ? Updated : Missed).Set();
-                if (newScreen)
+                if (hold)
                     Gate.WaitOne(Peer.Timeout);
             }
         }
